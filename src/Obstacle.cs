@@ -11,6 +11,11 @@ public class Obstacle : MonoBehaviour {
 	}
 	// Update is called once per frame
 	private void Update () {
-
+		// Scrolls left with the ground, and stands still while the ground does.
+		if(!parallax.stopParallax) {
+			Vector3 pos = transform.position;
+			pos.x += parallax.speedGround * Time.deltaTime;
+			transform.position = pos;
+		}
 	}
 }

@@ -44,7 +44,12 @@ public class PlayerController : MonoBehaviour {
 	}
 	// Update is called once per frame
 	private void Update () {
-		PlayerInputEditor();
+		// A touch also reads as a mouse press, so touch input goes only through the buttons.
+		if(Input.touchCount > 0) {
+			PlayerInputAndroid();
+		}else {
+			PlayerInputEditor();
+		}
 
 		// StopIdle also hides every child of the pause UI on every frame that is not halted.
 		if(isHalt) {

@@ -31,10 +31,10 @@ public class RotateMenu : MonoBehaviour {
 	/// </summary>
 	private void ScaleEarth() {
 		if(transform.localScale.x > ScaleLimit && boolUserInput) {
-			transform.localScale += new Vector3(ScaleSpeed * Time.deltaTime, ScaleSpeed * Time.deltaTime, 0f);
+			transform.localScale -= new Vector3(ScaleSpeed * Time.deltaTime, ScaleSpeed * Time.deltaTime, 0f);
 		}else if(!boolUserInput) {
 			if(transform.localScale.x < resetScaleLimit) {
-				transform.localScale -= new Vector3(ScaleSpeed * Time.deltaTime, ScaleSpeed * Time.deltaTime, 0f);
+				transform.localScale += new Vector3(ScaleSpeed * Time.deltaTime, ScaleSpeed * Time.deltaTime, 0f);
 			}
 		}
 	}
