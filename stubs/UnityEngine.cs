@@ -376,6 +376,7 @@ namespace UnityEngine {
 			public IEnumerator body;
 			public float until;
 			public int frame;
+			public bool endOfFrame;
 		}
 
 		/// Empties the scene and sets time, input and stored prefs back to their start.
@@ -455,13 +456,13 @@ namespace UnityEngine {
 		internal static void Resume (MonoBehaviour owner, IEnumerator body) {
 			if(body.MoveNext()) {
 				WaitForSeconds wait = body.Current as WaitForSeconds;
-				routines.Add(new Routine { owner = owner, body = body, frame = body.Current is WaitForEndOfFrame ? -frame : frame, until = Time.time + (wait == null ? 0f : wait.seconds) });
+				routines.Add(new Routine { owner = owner, body = body, frame = frame, endOfFrame = body.Current is WaitForEndOfFrame, until = Time.time + (wait == null ? 0f : wait.seconds) });
 			}
 		}
 
 		private static void RunRoutines (bool endOfFrame) {
 			foreach(Routine r in routines.ToArray()) {
-				bool due = endOfFrame ? r.frame == -frame : r.frame > 0 && r.frame < frame && Time.time >= r.until - 0.0001f;
+				bool due = r.endOfFrame == endOfFrame && (endOfFrame || r.frame < frame && Time.time >= r.until - 0.0001f);
 				if(due && r.owner.gameObject.activeInHierarchy) {
 					routines.Remove(r);
 					Resume(r.owner, r.body);
