@@ -275,10 +275,14 @@ namespace UnityEngine {
 	public static class Physics {
 		public const float gravity = -9.81f;
 
+		private static IEnumerable<BoxCollider> Boxes () {
+			return Engine.Active().SelectMany(go => go.components.OfType<BoxCollider>());
+		}
+
 		/// Hits the nearest box collider under the ray's point, the ray looking along z.
 		public static bool Raycast (Ray ray, out RaycastHit hit) {
 			hit = new RaycastHit();
-			foreach(BoxCollider c in Engine.Active().SelectMany(go => go.components.OfType<BoxCollider>())) {
+			foreach(BoxCollider c in Boxes()) {
 				Vector3 min = c.Min(), max = c.Max();
 				bool under = ray.origin.x >= min.x && ray.origin.x <= max.x && ray.origin.y >= min.y && ray.origin.y <= max.y;
 				if(under && (hit.collider == null || min.z < ((BoxCollider)hit.collider).Min().z)) {
@@ -296,7 +300,7 @@ namespace UnityEngine {
 				float lastBottom = own.Min().y;
 				body.velocity.y += gravity * Time.deltaTime;
 				body.transform.position = body.transform.position + body.velocity * Time.deltaTime;
-				foreach(BoxCollider c in Engine.Active().SelectMany(go => go.components.OfType<BoxCollider>()).Where(c => c != own).ToArray()) {
+				foreach(BoxCollider c in Boxes().Where(c => c != own).ToArray()) {
 					bool touching = own.Touches(c);
 					if(touching && !c.isTrigger && body.velocity.y <= 0f && lastBottom >= c.Max().y - 0.05f) {
 						body.transform.position = body.transform.position + new Vector3(0f, c.Max().y - own.Min().y);
