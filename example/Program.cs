@@ -183,8 +183,6 @@ public static class Program {
 		Art(Make("Earth", null, 0f, -6f)).AddComponent<RotateMenu>();
 		Scroll scroll = Make("Background", null, 0f, 0f).AddComponent<Scroll>();
 		scroll.goScrollObj = new[] { Art(Make("Cloud1", null, -5f, 3f)), Art(Make("Cloud2", null, 0f, 2f)), Art(Make("Cloud3", null, 5f, 3.5f)) };
-		scroll.speedMin = -0.5f;
-		scroll.speedMax = -2f;
 		Art(Make(Literals.NAME_SNOW1, null, 0f, 0f)).AddComponent<Snow>();
 		Art(Make("Snow2", null, 0f, 0f)).AddComponent<Snow>();
 		Art(Make("SmallSnow", null, -2f, 5f)).AddComponent<SmallSnow>();

@@ -84,8 +84,10 @@ public class PlayerController : MonoBehaviour {
 	private void StopIdle() {
 		// Idle
 		GameObject goIdle = transform.FindChild(Literals.NAME_SANTA_IDLE).gameObject;
-		if(goIdle != null) {
+		if(goIdle != null && goIdle.activeSelf) {
 			goIdle.SetActive(false);
+			// Back to the roll pose that PlayIdle hid
+			transform.FindChild(Literals.NAME_SANTA_ROLL).gameObject.SetActive(true);
 		}
 		// Pause
 		GameObject goGitOff = GameObject.FindGameObjectWithTag(Literals.TAG_UIPAUSE);
@@ -176,7 +178,7 @@ public class PlayerController : MonoBehaviour {
 		// Ice ends the run. Run and roll are destroyed, blow-up is shown, the UI is hidden, and
 		// isHalt stops scrolling and spawning. Disabling this component stops Update and
 		// FixedUpdate. Only the candy count is added to the stored total.
-		if(col.collider.tag == Literals.TAG_COLLIDER_ICE) {
+		if(col.collider.tag == Literals.TAG_COLLIDER_ICE && enabled) {
 			// Run
 			GameObject goRun = transform.FindChild(Literals.NAME_SANTA_RUN).gameObject;
 			if(goRun != null) {
@@ -235,7 +237,7 @@ public class PlayerController : MonoBehaviour {
 				}
 			}
 		}
-		if(col.tag == Literals.TAG_COLLIDER_CANDY) {
+		if(col.tag == Literals.TAG_COLLIDER_CANDY && col.gameObject.renderer.enabled) {
 			// Spawn Candy Anim
 			Instantiate(goCandyAnim,col.transform.position,col.transform.rotation);
 			// Hide Candy

@@ -37,7 +37,7 @@ public class Scroll : MonoBehaviour {
 		foreach(GameObject go in goScrollObj) {
 			Vector3 pos = go.transform.position;
 			// speedObj must be at least as long as goScrollObj and share its order.
-			pos.x += speedObj[count] * Time.deltaTime;
+			pos.x -= speedObj[count] * Time.deltaTime;
 			
 			// Past limitX the object goes to the mirrored x (15 for -15) and gets a new random
 			// speed.

@@ -76,7 +76,9 @@ public class JobTests {
 		Assert.Equal(x, At(Literals.NAME_GROUND1_4).x);
 		Assert.NotNull(Go(Literals.NAME_SANTA_IDLE));
 		Assert.Null(Go(Literals.NAME_SANTA_ROLL));
-		Run("click 100 240", "wait 200");
+		Run("click 100 240", "wait 1");
+		Assert.NotNull(Go(Literals.NAME_SANTA_ROLL));
+		Run("wait 199");
 		Assert.False(Go("Player").GetComponent<PlayerController>().isHalt);
 		Assert.True(At(Literals.NAME_GROUND1_4).x < x - 5f);
 		Assert.Null(Go(Literals.NAME_SANTA_IDLE));
