@@ -37,18 +37,18 @@ public class FBShare : MonoBehaviour {
 			OnLoggedIn();
 		} else {
 			
-			// Callback checks FB.IsLoggedIn again rather than reading the result.
-			FB.Login("email,publish_actions", Callback);
+			// LoginCallback checks FB.IsLoggedIn again rather than reading the result.
+			FB.Login("email,publish_actions", LoginCallback);
 		}
 	}
 
-	private void Callback(FBResult result) {
+	private void LoginCallback(FBResult result) {
 
 		if (FB.IsLoggedIn) {
 			
 			Debug.Log("Already logged in");
 
-			StartCoroutine(TakeScreenshot());
+			StartCoroutine(PostFeed());
 
 		}else{
 			Debug.Log("not logged in");
@@ -56,7 +56,7 @@ public class FBShare : MonoBehaviour {
 			
 	}
 
-	private IEnumerator TakeScreenshot() {
+	private IEnumerator PostFeed() {
 		// The post waits for the end of the frame. Only the message, name and picture arguments
 		// are filled in.
 		yield return new WaitForEndOfFrame();

@@ -90,9 +90,9 @@ public class PlayerController : MonoBehaviour {
 			transform.FindChild(Literals.NAME_SANTA_ROLL).gameObject.SetActive(true);
 		}
 		// Pause
-		GameObject goGitOff = GameObject.FindGameObjectWithTag(Literals.TAG_UIPAUSE);
-		for (int i	= 0; i < goGitOff.transform.childCount; i++) {
-			goGitOff.transform.GetChild(i).gameObject.SetActive(false);
+		GameObject goPause = GameObject.FindGameObjectWithTag(Literals.TAG_UIPAUSE);
+		for (int i = 0; i < goPause.transform.childCount; i++) {
+			goPause.transform.GetChild(i).gameObject.SetActive(false);
 		}
 	}
 
@@ -217,9 +217,9 @@ public class PlayerController : MonoBehaviour {
 		if(col.tag == Literals.TAG_COLLIDER_HOUSEGIFT) {
 			// Spawn Gifts
 			if(goGift != null) {
-				GameObject temp = Instantiate(goGift, goGiftSpawnPoint.transform.position, goGift.transform.rotation) as GameObject;
-				temp.GetComponent<SpriteRenderer>().sprite = spriteGifts[Random.Range(0, spriteGifts.Length)];
-				temp.GetComponent<Gift>().transForPosX = col.transform;
+				GameObject goNewGift = Instantiate(goGift, goGiftSpawnPoint.transform.position, goGift.transform.rotation) as GameObject;
+				goNewGift.GetComponent<SpriteRenderer>().sprite = spriteGifts[Random.Range(0, spriteGifts.Length)];
+				goNewGift.GetComponent<Gift>().transForPosX = col.transform;
 				// The gift follows this house's x and gets a random sprite from spriteGifts.
 				giftCount++;
 				// Update UI
