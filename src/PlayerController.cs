@@ -223,17 +223,17 @@ public class PlayerController : MonoBehaviour {
 				// The gift follows this house's x and gets a random sprite from spriteGifts.
 				giftCount++;
 				// Update UI
-				UIGift.text = string.Empty + giftCount;
-				totalGift.text = string.Empty + giftCount;
+				UIGift.text = giftCount.ToString();
+				totalGift.text = giftCount.ToString();
 				
 				// High Score
 				if(PlayerPrefs.GetInt(Literals.PREFS_HIGHSCORE, 0) < giftCount + candyCount) {
 					// The high score is this run's gifts plus candy, saved as soon as it beats the
 					// stored one. Example: stored 10, then 6 candy + 5 gifts saves 11.
-					highScore.text = string.Empty + (giftCount + candyCount);
+					highScore.text = (giftCount + candyCount).ToString();
 					PlayerPrefs.SetInt(Literals.PREFS_HIGHSCORE, giftCount + candyCount);
 				}else {
-					highScore.text = string.Empty + PlayerPrefs.GetInt(Literals.PREFS_HIGHSCORE, 0);
+					highScore.text = PlayerPrefs.GetInt(Literals.PREFS_HIGHSCORE, 0).ToString();
 				}
 			}
 		}
@@ -244,15 +244,15 @@ public class PlayerController : MonoBehaviour {
 			col.gameObject.renderer.enabled = false;
 			candyCount++;
 			// Update UI
-			UICandy.text = string.Empty + candyCount;
-			totalCandy.text = string.Empty + candyCount;
+			UICandy.text = candyCount.ToString();
+			totalCandy.text = candyCount.ToString();
 			
 			// High Score
 			if(PlayerPrefs.GetInt(Literals.PREFS_HIGHSCORE, 0) < giftCount + candyCount) {
-				highScore.text = string.Empty + (giftCount + candyCount);
+				highScore.text = (giftCount + candyCount).ToString();
 				PlayerPrefs.SetInt(Literals.PREFS_HIGHSCORE, giftCount + candyCount);
 			}else {
-				highScore.text = string.Empty + PlayerPrefs.GetInt(Literals.PREFS_HIGHSCORE, 0);
+				highScore.text = PlayerPrefs.GetInt(Literals.PREFS_HIGHSCORE, 0).ToString();
 			}
 
 		}

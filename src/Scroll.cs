@@ -31,7 +31,7 @@ public class Scroll : MonoBehaviour {
 		ScrollObjects();
 	}
 	
-	// // Scroll
+	// Scroll
 	private void ScrollObjects() {
 		int count = 0;
 		foreach(GameObject go in goScrollObj) {

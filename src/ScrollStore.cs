@@ -41,7 +41,7 @@ public class ScrollStore : MonoBehaviour {
 		// the price count get no text, and STORE_PRICE needs an entry per row.
 		for (int i = 0; i < goPrice.Length; i++) {
 			for (int j = 0; j < goPrice.Length; j++) {
-				if(goPrice[i].transform.parent.name == Literals.NAME_ROW + string.Empty + j) {
+				if(goPrice[i].transform.parent.name == Literals.NAME_ROW + j) {
 					goPrice[i].GetComponent<TextMesh>().text = Literals.STORE_PRICE[j];
 				}
 			}
@@ -56,7 +56,7 @@ public class ScrollStore : MonoBehaviour {
 		// number.
 		for (int i = 0; i < goSprite.Length; i++) {
 			for (int j = 0; j < goSprite.Length; j++) {
-				if(goSprite[i].transform.parent.parent.name == Literals.NAME_ROW + string.Empty + j) {
+				if(goSprite[i].transform.parent.parent.name == Literals.NAME_ROW + j) {
 					goSprite[i].GetComponent<SpriteRenderer>().sprite = sprite[j];
 				}
 			}
